@@ -26,6 +26,8 @@ public class BladePurchase : MonoBehaviour {
     public GameObject lowninjacoin;
     public Text coins;
     void Start () {
+        // Blade 1 is the free one, owned from the first run.
+        PlayerPrefs.SetInt ("Purchase1", 1);
         CHeckFirst ();
     }
     /// <summary>
