@@ -231,14 +231,15 @@ namespace UnityEngine
                 Time.deltaTime = frameTime * Time.timeScale;
                 Time.time += Time.deltaTime;
                 Time.realtimeSinceStartup += frameTime;
-                foreach (var behaviour in Behaviours()) behaviour.Sync();
-                foreach (var behaviour in Behaviours().Where(b => b.enabledNow && !b.started))
+                var behaviours = Behaviours();
+                foreach (var behaviour in behaviours) behaviour.Sync();
+                foreach (var behaviour in behaviours.Where(b => b.enabledNow && !b.started))
                 {
                     behaviour.started = true;
                     behaviour.Call("Start");
                 }
-                foreach (var behaviour in Behaviours().Where(b => b.enabledNow)) behaviour.Call("Update");
-                foreach (var behaviour in Behaviours()) behaviour.Tick();
+                foreach (var behaviour in behaviours.Where(b => b.enabledNow)) behaviour.Call("Update");
+                foreach (var behaviour in behaviours) behaviour.Tick();
             }
         }
 
