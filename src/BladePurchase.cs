@@ -10,7 +10,7 @@ public class BladePurchase : MonoBehaviour {
     /// <summary>
     /// Blade number 1 to 6, set by a button handler just before Check reads it.
     /// </summary>
-    private int i;
+    private int bladeNumber;
     public Text Blade1Text;
     public Text Blade2Text;
     public Text Blade3Text;
@@ -82,32 +82,32 @@ public class BladePurchase : MonoBehaviour {
 	}
     public void Blade1()
     {
-        i = 1;
+        bladeNumber = 1;
         Check ();
     }
     public void Blade2()
     {
-        i = 2;
+        bladeNumber = 2;
         Check ();
     }
     public void Blade3()
     {
-        i = 3;
+        bladeNumber = 3;
         Check ();
     }
     public void Blade4()
     {
-        i = 4;
+        bladeNumber = 4;
         Check ();
     }
     public void Blade5()
     {
-        i = 5;
+        bladeNumber = 5;
         Check ();
     }
     public void Blade6()
     {
-        i = 6;
+        bladeNumber = 6;
         Check ();
     }
     /// <summary>
@@ -116,7 +116,7 @@ public class BladePurchase : MonoBehaviour {
     /// </summary>
     void Check()
     {
-        switch(i)
+        switch(bladeNumber)
         {
         case 1:
             if (PlayerPrefs.GetInt ("Purchase1") == 0) {
