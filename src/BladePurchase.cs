@@ -28,13 +28,13 @@ public class BladePurchase : MonoBehaviour {
     void Start () {
         // Blade 1 is the free one, owned from the first run.
         PlayerPrefs.SetInt ("Purchase1", 1);
-        CHeckFirst ();
+        CheckFirst ();
     }
     /// <summary>
     /// Rebuilds the labels from PlayerPrefs. Owned blades get SELECT first, then the equipped one
     /// is overwritten with SELECTED, so a previously equipped blade drops back to SELECT.
     /// </summary>
-    void CHeckFirst()
+    void CheckFirst()
     {
         // A missing key reads as 0 coins.
         coins.text = "" + PlayerPrefs.GetInt ("coins");
@@ -216,7 +216,7 @@ public class BladePurchase : MonoBehaviour {
             break;
         }
         // Rerun so the old equipped label returns to SELECT and the coin count updates.
-        CHeckFirst ();
+        CheckFirst ();
     }
     void LowBalance()
     {
